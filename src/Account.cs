@@ -55,8 +55,8 @@ public class Account : MonoBehaviour
         if ((GameManager)(FindObjectOfType(typeof(GameManager))as GameManager)!=null)
             (FindObjectOfType(typeof(GameManager))as GameManager).Init();
 
-        if ((LevelSelect)(FindObjectOfType(typeof(LevelSelect))as LevelSelect)!=null)
-            (FindObjectOfType(typeof(LevelSelect))as LevelSelect).Init();
+        if ((Menu_LevelSelectionMenu)(FindObjectOfType(typeof(Menu_LevelSelectionMenu))as Menu_LevelSelectionMenu)!=null)
+            (FindObjectOfType(typeof(Menu_LevelSelectionMenu))as Menu_LevelSelectionMenu).Init();
 
         if ((CoverManager)(FindObjectOfType(typeof(CoverManager))as CoverManager)!=null)
             (FindObjectOfType(typeof(CoverManager))as CoverManager).Init();

@@ -105,6 +105,18 @@ public class Database : MonoBehaviour {
             ReloadTimeStart = original.ReloadTimeStart;
             ReloadTimeUpgrade = original.ReloadTimeUpgrade;
         }
+
+        /// <summary>
+        /// Sets the upgraded stats from the values before any upgrades, as the customization
+        /// menu's sliders show them.
+        /// </summary>
+        public void ApplyUpgrades()
+        {
+            Damage = DamageStart + (DamageStart * 2f / 5f) * DamageUpgrade / 2f;
+            ClipSize = Mathf.RoundToInt(ClipSizeStart + (ClipSizeStart * 2f / 5f) * ClipSizeUpgrade / 2f);
+            Speed = SpeedStart - (SpeedStart * 2f / 5f) * SpeedUpgrade / 2f;
+            ReloadSpeed = ReloadTimeStart - (ReloadTimeStart / 2 / 5f) * ReloadTimeUpgrade;
+        }
     }
     // Store related stuff
     [System.Serializable]
@@ -192,13 +204,17 @@ public class Database : MonoBehaviour {
         return null;
     }
 
-    // Stores the unlock status of all items and the ammo amounts in PlayerPrefs
+    // Stores the unlock status of all items, the weapon upgrades and the ammo amounts in PlayerPrefs
     public void Save()
     {
         for (int i = 0; i < Weapons.Count; i++) {
             // Keys depend on list position, so reordering a list moves the saved unlocks to other
             // items.
             PlayerPrefs.SetInt("Weapons" + i + "Unlocked", Convert.ToInt32(Weapons[i].Unlocked));
+            PlayerPrefs.SetInt("Weapons" + i + "DamageUpgrade", Weapons[i].DamageUpgrade);
+            PlayerPrefs.SetInt("Weapons" + i + "ClipSizeUpgrade", Weapons[i].ClipSizeUpgrade);
+            PlayerPrefs.SetInt("Weapons" + i + "SpeedUpgrade", Weapons[i].SpeedUpgrade);
+            PlayerPrefs.SetInt("Weapons" + i + "ReloadTimeUpgrade", Weapons[i].ReloadTimeUpgrade);
         }
         for (int i = 0; i < Clothing.Count; i++)
         {
@@ -262,6 +278,11 @@ public class Database : MonoBehaviour {
         for (int i = 0; i < Weapons.Count; i++)
         {
             Weapons[i].Unlocked = Convert.ToBoolean(PlayerPrefs.GetInt("Weapons" + i + "Unlocked", 0)); //0 = false 1 = true, set weapon unlock to the saved unlock status.
+            Weapons[i].DamageUpgrade = PlayerPrefs.GetInt("Weapons" + i + "DamageUpgrade", 0);
+            Weapons[i].ClipSizeUpgrade = PlayerPrefs.GetInt("Weapons" + i + "ClipSizeUpgrade", 0);
+            Weapons[i].SpeedUpgrade = PlayerPrefs.GetInt("Weapons" + i + "SpeedUpgrade", 0);
+            Weapons[i].ReloadTimeUpgrade = PlayerPrefs.GetInt("Weapons" + i + "ReloadTimeUpgrade", 0);
+            Weapons[i].ApplyUpgrades();
         }
 
         // Item 0 in each list is always unlocked; every list must be non-empty or this throws.

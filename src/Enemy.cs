@@ -133,9 +133,9 @@ public class Enemy : MonoBehaviour
 
         if (Alerted)
         {
-            // This is the squared distance, and it is what FireLogic and hitChance receive.
-            float dist = (transform.position - player.transform.position).sqrMagnitude;
-            if (dist < maxHitDistance * maxHitDistance)
+            // This is the distance, and it is what FireLogic and hitChance receive.
+            float dist = (transform.position - player.transform.position).magnitude;
+            if (dist < maxHitDistance)
                 firing = true;
             else
                 firing = false;
@@ -326,8 +326,8 @@ public class Enemy : MonoBehaviour
 
         chance *= GameManager.instance.player.playerState == Player.PlayerState.FiringInCover ? 0.5f : 1.0f;
 
-        // The roll is 0–99 and the test uses <=, so a roll of 0 passes even when chance is 0.
-        bool blah = Random.Range(0, 100) <= chance ? true : false;
+        // The roll is 0–99 and the test uses <, so a chance of 0 never hits.
+        bool blah = Random.Range(0, 100) < chance ? true : false;
 
         return blah;
     }

@@ -341,7 +341,7 @@ public class Menu_Customization : MonoBehaviour{
 				if (CurrentItemList == 4) {
 					itemName = "Weapons";
 				}
-				Analytics.gua.sendEventHit("Bought Item with Soft Currency", itemName + " " + CurrentItemSelected.ToString (), null, -1);
+				Analytics.gua.sendEventHit("Bought Item with Hard Currency", itemName + " " + CurrentItemSelected.ToString (), null, -1);
 			}
 		}
 		else{
@@ -513,6 +513,8 @@ public class Menu_Customization : MonoBehaviour{
 			//ReloadTime
 			Database.instance.Weapons[CurrentItemSelected].ReloadTimeUpgrade += 1;
 		}
+
+		Database.instance.Weapons[CurrentItemSelected].ApplyUpgrades();
 
 		Account.instance.Save();
 		Database.instance.Save();

@@ -29,8 +29,7 @@ public class SoundManager : MonoBehaviour {
     }
 
     public void PlayBuySound() {
-        // These checks read SoundMuted, which is separate from Account.MuteSound that SetMusic
-        // applies.
+        // These checks read SoundMuted, which SetMusic takes from Account.MuteSound.
         if (SoundMuted) { return; }
 
         buySound.Play();
@@ -51,6 +50,9 @@ public class SoundManager : MonoBehaviour {
 	}
 
     public void SetMusic() {
+        MusicMuted = Account.instance.MuteMusic;
+        SoundMuted = Account.instance.MuteSound;
+
         MenuMusic.mute = Account.instance.MuteMusic;
         ActionMusic.mute = Account.instance.MuteMusic;
         SneakMusic.mute = Account.instance.MuteMusic;

@@ -17,6 +17,7 @@ public class TestRoom : MonoBehaviour {
 		(FindObjectOfType(typeof(SpawnManager)) as SpawnManager).Init();
 		(FindObjectOfType(typeof(Database)) as Database).Init();
 		(FindObjectOfType(typeof(CoverManager)) as CoverManager).Init();
+		SetRoom();
 
 		if (roomToPlay.Variations.Count == 0)
 		{
@@ -31,8 +32,13 @@ public class TestRoom : MonoBehaviour {
 		}
 	}
 
+	/// <summary>
+	/// Detection, Player, Radar and Exit read the room from LevelManager.
+	/// </summary>
 	private void SetRoom()
 	{
+		(FindObjectOfType(typeof(LevelManager)) as LevelManager).Init();
+		LevelManager.instance.currentRoom = roomToPlay;
 	}
 
 
