@@ -32,9 +32,9 @@ public static class Scenes
         BuildMenus(mm, world.canvas);
 
         LevelManager levels = managers.AddComponent<LevelManager>();
-        levels.Campaign.Add(Level(90, 500, BuildRoom("Level 1 Room 1", new Vector3(0, 0, 0), world, false, 0, 1)));
+        levels.Campaign.Add(Level(90, 500, BuildRoom("Level 1 Room 1", new Vector3(0, 0, 0), world, false, 0, 0)));
         levels.Campaign.Add(Level(180, 1000, BuildRoom("Level 2 Room 1", new Vector3(100, 0, 0), world, false, 0),
-            BuildRoom("Level 2 Room 2", new Vector3(200, 0, 0), world, false, 2, 3)));
+            BuildRoom("Level 2 Room 2", new Vector3(200, 0, 0), world, false, 0, 2)));
 
         GameObject loading = new GameObject("Loading");
         LoadingScreen loadingScreen = loading.AddComponent<LoadingScreen>();
@@ -134,10 +134,10 @@ public static class Scenes
         db.ammoPool.Add(new Database.AmmoPool { Name = "5.56 mm", shopName = "5.56 mm rounds", ammoType = Database.AmmoType.mm5_56 });
         db.ammoPool.Add(new Database.AmmoPool { Name = "10 gauge", shopName = "10 gauge shells", ammoType = Database.AmmoType.gauge10 });
 
-        db.Weapons.Add(Weapon(db, managers, "Pistol", Database.WeaponType.Pistol, Database.AmmoType.mm10_9, 20, 0.5f, 1, 10, 1.5f, 80, 0, 0, 50));
-        db.Weapons.Add(Weapon(db, managers, "Machinegun", Database.WeaponType.Machinegun, Database.AmmoType.mm5_56, 10, 0.125f, 1, 30, 2.5f, 60, 1200, 400, 30));
-        db.Weapons.Add(Weapon(db, managers, "Shotgun", Database.WeaponType.Machinegun, Database.AmmoType.gauge10, 60, 1f, 2, 6, 3f, 70, 2000, 700, 20));
-        db.Weapons.Add(Weapon(db, managers, "Rifle", Database.WeaponType.Rifle, Database.AmmoType.mm5_56, 50, 1f, 1, 5, 2f, 90, 3000, 1000, 10));
+        db.Weapons.Add(Weapon(db, managers, "Pistol", Database.WeaponType.Pistol, Database.AmmoType.mm10_9, 20, 0.5f, 1, 10, 1.5f, 80, 0, 0, 50, 100));
+        db.Weapons.Add(Weapon(db, managers, "Machinegun", Database.WeaponType.Machinegun, Database.AmmoType.mm5_56, 10, 0.125f, 1, 30, 2.5f, 60, 1200, 400, 30, 120));
+        db.Weapons.Add(Weapon(db, managers, "Shotgun", Database.WeaponType.Machinegun, Database.AmmoType.gauge10, 60, 1f, 2, 6, 3f, 70, 2000, 700, 20, 150));
+        db.Weapons.Add(Weapon(db, managers, "Rifle", Database.WeaponType.Rifle, Database.AmmoType.mm5_56, 50, 1f, 1, 5, 2f, 90, 3000, 1000, 10, 150));
 
         db.Clothing.Add(Item("Suit", 0, 0));
         db.Clothing.Add(Item("Camo", 500, 150));
@@ -151,7 +151,7 @@ public static class Scenes
     }
 
     static Database.Weapon Weapon(Database db, GameObject managers, string name, Database.WeaponType type, Database.AmmoType ammo,
-        float damage, float speed, int ammoPerShot, int clip, float reload, int hitChance, int soft, int hard, float dropChance)
+        float damage, float speed, int ammoPerShot, int clip, float reload, int hitChance, int soft, int hard, float dropChance, float dps)
     {
         // Made the way the engine's serializer makes it, without a constructor.
         Database.Weapon w = (Database.Weapon)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(Database.Weapon));
@@ -165,7 +165,7 @@ public static class Scenes
         w.AmmoPerShot = ammoPerShot;
         w.ClipSizeStart = w.ClipSize = w.CurrentClip = clip;
         w.ReloadTimeStart = w.ReloadSpeed = reload;
-        w.DPS = damage / speed;
+        w.DPS = dps;
         w.hitChance = hitChance;
         w.ammoLimit = w.Ammo = 200;
         w.SoftPrice = soft;
@@ -320,7 +320,8 @@ public static class Scenes
         height.AddComponent<HeightTransition>().toLevel = 1;
         Box(height, new Vector3(1, 2, 1), true);
 
-        Waypoint p1 = Waypoint("P1", go.transform, new Vector3(0, 0, 20), 1f);
+        // Enemies start walking only from a post with no wait time.
+        Waypoint p1 = Waypoint("P1", go.transform, new Vector3(0, 0, 20), 0f);
         Waypoint p2 = Waypoint("P2", go.transform, new Vector3(8, 0, 20), 0.5f);
         Waypoint p3 = Waypoint("P3", go.transform, new Vector3(8, 0, 28), 1f);
         Waypoint q = Waypoint("Q", go.transform, new Vector3(-6, 0, 24), 0f);

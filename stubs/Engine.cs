@@ -438,7 +438,7 @@ namespace UnityEngine
             for (Type t = from.GetType(); t != typeof(Object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly) continue;
                     object value = f.GetValue(from);
                     if (value is IList list && !(value is string))
                     {
