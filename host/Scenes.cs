@@ -22,16 +22,8 @@ public static class Scenes
     /// <summary>The main scene: the game started through Account.</summary>
     public static void Menu(string prefsPath)
     {
-        Begin(prefsPath);
-        GameObject managers = new GameObject("Managers");
-        managers.AddComponent<Account>();
-        World world = BuildWorld(managers);
-
-        Menu_Manager mm = managers.AddComponent<Menu_Manager>();
-        mm.PlayerCustomization = world.player.myCustomization;
-        BuildMenus(mm, world.canvas);
-
-        LevelManager levels = managers.AddComponent<LevelManager>();
+        World world = BuildMain(prefsPath);
+        LevelManager levels = world.levels;
         levels.Campaign.Add(Level(90, 500, BuildRoom("Level 1 Room 1", new Vector3(0, 0, 0), world, false, 0, 0)));
         levels.Campaign.Add(Level(180, 1000, BuildRoom("Level 2 Room 1", new Vector3(100, 0, 0), world, false, 0),
             BuildRoom("Level 2 Room 2", new Vector3(200, 0, 0), world, false, 0, 2)));
@@ -51,21 +43,35 @@ public static class Scenes
         Engine.Step();
     }
 
-    /// <summary>The test-room scene: TestRoom plays its room on the first variation.</summary>
+    /// <summary>
+    /// The test-room scene: the managers of the main scene, whose account SoundManager.Init
+    /// reads, with no campaign; TestRoom then plays its room on the first variation.
+    /// </summary>
     public static void TestRoom(string prefsPath)
     {
-        Begin(prefsPath);
-        GameObject managers = new GameObject("Managers");
-        TestRoom testRoom = managers.AddComponent<TestRoom>();
-        World world = BuildWorld(managers);
-        managers.AddComponent<LevelManager>();
+        World world = BuildMain(prefsPath);
         world.hud.SetActive(true);
-
+        TestRoom testRoom = new GameObject("TestRoom").AddComponent<TestRoom>();
         testRoom.roomToPlay = BuildRoom("Test Room", new Vector3(0, 0, 0), world, false, 0, 1);
         testRoom.roomToPlay.gameObject.SetActive(true);
 
         Engine.Load();
         Engine.Step();
+    }
+
+    /// <summary>The managers, with the account first: its Awake starts them all.</summary>
+    static World BuildMain(string prefsPath)
+    {
+        Begin(prefsPath);
+        GameObject managers = new GameObject("Managers");
+        managers.AddComponent<Account>();
+        World world = BuildWorld(managers);
+
+        Menu_Manager mm = managers.AddComponent<Menu_Manager>();
+        mm.PlayerCustomization = world.player.myCustomization;
+        BuildMenus(mm, world.canvas);
+        world.levels = managers.AddComponent<LevelManager>();
+        return world;
     }
 
     static void Begin(string prefsPath)
@@ -87,6 +93,7 @@ public static class Scenes
         public Transform canvas;
         public GameObject hud;
         public GameObject lootPrefab;
+        public LevelManager levels;
     }
 
     /// <summary>What both scenes share: the data, the player, the HUD, sound, spawning and cover.</summary>
@@ -299,8 +306,8 @@ public static class Scenes
     }
 
     /// <summary>
-    /// A room, all positions from its origin: the spawn at eye height facing +z, a cover 5 units ahead, a wall
-    /// to the left, a patrol chain P1 (0,0,20) - P2 (8,0,20) - P3 (8,0,28), a lone post Q
+    /// A room, all positions from its origin: the spawn at eye height facing +z, a cover 5 units
+    /// ahead, a wall that hides P3 from the cover, a patrol chain P1 (0,0,20) - P2 (8,0,20) - P3 (8,0,28), a lone post Q
     /// (-6,0,24) on the second radar level, a height transition to the right and the exit at
     /// (0,0,40). Enemies stand at P1, then Q, with the weapons given.
     /// </summary>
@@ -315,7 +322,7 @@ public static class Scenes
         coverBox.layer = CoverLayer;
         coverBox.AddComponent<Cover>();
         Box(coverBox, new Vector3(3, 2, 1), true);
-        Box(Child("Wall", go.transform, new Vector3(-3, 0, 12)), new Vector3(2, 3, 1), false);
+        Box(Child("Wall", go.transform, new Vector3(4, 0, 16)), new Vector3(2, 3, 1), false);
         GameObject height = Child("HeightTransition", go.transform, new Vector3(4, 1, 0));
         height.AddComponent<HeightTransition>().toLevel = 1;
         Box(height, new Vector3(1, 2, 1), true);

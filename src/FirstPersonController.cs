@@ -14,7 +14,7 @@ namespace UnityStandardAssets.Characters.FirstPerson
         public Player player;
         public Transform cameraTransform;
         public float WalkSpeed = 4f;
-        public float LookSpeed = 90f;     // degrees per second at full axis and sensitivity 1
+        public float LookSpeed = 30f;     // degrees per second at full axis and sensitivity 1
         public float StandHeight = 0f;
         public float CrouchHeight = -0.7f;
 
