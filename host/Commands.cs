@@ -66,15 +66,19 @@ public static class Commands
         return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
     }
 
-    /// <summary>Calls a public method of the active component of that type, as a UI button does.</summary>
+    /// <summary>
+    /// Calls a public method of the active component of that type, as a UI button does;
+    /// Type[n] picks the n-th active one, for a screen with several buttons of a type.
+    /// </summary>
     static void Call(string target, string[] args)
     {
-        int dot = target.LastIndexOf('.');
-        string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
+        int dot = target.LastIndexOf('.'), bracket = target.IndexOf('[');
+        string typeName = target.Substring(0, bracket < 0 ? dot : bracket), methodName = target.Substring(dot + 1);
+        int nth = bracket < 0 ? 1 : int.Parse(target.Substring(bracket + 1, target.IndexOf(']') - bracket - 1), Invariant);
         Type type = typeof(Account).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName);
         if (type == null) throw new ArgumentException("no such type: " + typeName);
-        UnityEngine.Object component = UnityEngine.Object.FindObjectOfType(type);
-        if (component == null) throw new ArgumentException("no active " + typeName);
+        Component component = Engine.SceneObjects().SelectMany(go => go.GetComponents<Component>()).Where(c => type.IsInstanceOfType(c)).Skip(nth - 1).FirstOrDefault();
+        if (component == null) throw new ArgumentException("no active " + target.Substring(0, dot));
         MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
             .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length);
         if (method == null) throw new ArgumentException("no public " + typeName + "." + methodName + " taking " + args.Length + " arguments");

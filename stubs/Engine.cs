@@ -104,6 +104,14 @@ namespace UnityEngine
             return null;
         }
 
+        public T[] GetComponents<T>() where T : class
+        {
+            List<T> found = new List<T>();
+            foreach (Component c in components)
+                if (c is T t) found.Add(t);
+            return found.ToArray();
+        }
+
         public void SetActive(bool value)
         {
             if (active == value) return;
