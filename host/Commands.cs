@@ -127,7 +127,7 @@ public static class Commands
             output.WriteLine("loot: at " + loot.transform.position);
         Radar radar = UIManager.instance.currentRadar;
         if (radar != null && radar.gameObject.activeInHierarchy)
-            output.WriteLine("radar " + radar.gameObject.name + ": exit at " + Flat(radar.Exit.transform.localPosition) + ", blips "
+            output.WriteLine("radar " + radar.gameObject.name + string.Format(Invariant, " turned {0:F0}", radar.transform.localEulerAngles.z) + ": exit at " + Flat(radar.Exit.transform.localPosition) + ", blips "
                 + string.Join(", ", radar.Blips.Select(b => Flat(b.image.transform.localPosition))));
     }
 

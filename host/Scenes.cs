@@ -40,7 +40,6 @@ public static class Scenes
         Box(tutorial, new Vector3(4, 2, 1), true);
 
         Engine.Load();
-        Engine.Step();
     }
 
     /// <summary>
@@ -56,7 +55,6 @@ public static class Scenes
         testRoom.roomToPlay.gameObject.SetActive(true);
 
         Engine.Load();
-        Engine.Step();
     }
 
     /// <summary>The managers, with the account first: its Awake starts them all.</summary>

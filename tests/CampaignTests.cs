@@ -163,6 +163,7 @@ public class CampaignTests
     public void AFirstStartPlaysTheTutorialWithLockOnHeldBackAtItsStart()
     {
         Play.Menu("");
+        Play.Run("frames 1");
         Assert.True(GameManager.instance.GameIsTutorial);
         Assert.Equal("Tutorial Room", LevelManager.instance.currentRoom.gameObject.name);
         Play.Player.CheckLockOn();

@@ -219,7 +219,7 @@ public class RoomTests
         Play.Level();
         Play.Enemy(0).transform.position = new Vector3(10, 0, 10);
         Play.MoveTo(0, 5);
-        Assert.Contains("radar Radar1: exit at (0.00, 35.00), blips (10.00, 5.00)", Play.Show());
+        Assert.Contains("radar Radar1 turned 0: exit at (0.00, 35.00), blips (10.00, 5.00)", Play.Show());
 
         Play.MoveTo(4, 0);
         Assert.Same(UIManager.instance.secondRadar, UIManager.instance.currentRadar);
@@ -239,6 +239,7 @@ public class RoomTests
     public void TheCameraCullsCoverBoxesBeyondThirtyUnits()
     {
         Play.Menu();
+        Play.Run("frames 1");
         Assert.Equal(30f, GameManager.instance.mainCam.layerCullDistances[LayerMask.NameToLayer("CoverBoxes")]);
     }
 }
