@@ -170,7 +170,6 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale = 1f;
     }
 
@@ -282,7 +281,7 @@ namespace UnityEngine
             Input.axes.Clear();
             Array.Clear(LayerNames, 0, LayerNames.Length);
             PlayerPrefs.Forget();
-            Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = 0f;
+            Time.time = Time.deltaTime = Time.unscaledTime = 0f;
             Time.timeScale = 1f;
         }
 
@@ -303,7 +302,6 @@ namespace UnityEngine
 
         public static void Step()
         {
-            Time.unscaledDeltaTime = FrameTime;
             Time.unscaledTime += FrameTime;
             Time.deltaTime = FrameTime * Time.timeScale;
             Time.time += Time.deltaTime;

@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine (namespace UnityEngine): animation, sound, materials and
-// textures stand in as plain state; nothing is drawn or heard.
+// Stand-in for the Unity engine (namespaces UnityEngine and UnityEngine.UI): animation, sound,
+// materials, textures and the UI's texts, images, sliders and outlines stand in as plain state;
+// nothing is drawn or heard. Also the stand-in for Standard Assets' Joystick, a type alone.
 using System;
 using System.Collections.Generic;
 
@@ -38,9 +39,7 @@ namespace UnityEngine
         }
 
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { bool value; return bools.TryGetValue(name, out value) && value; }
         public void SetInteger(string name, int value) { ints[name] = value; }
-        public int GetInteger(string name) { int value; return ints.TryGetValue(name, out value) ? value : 0; }
         public void SetTrigger(int id) { triggers.Add(id); }
     }
 
