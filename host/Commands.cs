@@ -111,7 +111,7 @@ public static class Commands
 
         Player player = GameManager.instance.player;
         PlayerCustomization custom = player.myCustomization;
-        if (Menu_Manager.instance != null && Menu_Manager.instance.MainMenu.activeInHierarchy || Menu_Manager.instance != null && Menu_Manager.instance.CustomizeMenu.activeInHierarchy)
+        if (Menu_Manager.instance.MainMenu.activeInHierarchy || Menu_Manager.instance.CustomizeMenu.activeInHierarchy)
             output.WriteLine("character: " + Database.instance.Clothing[custom.Skins.IndexOf(custom.playerMaterial.mainTexture)].Name + ", " + custom.curHat.name + ", " + custom.curGlasses.name + ", " + custom.curWeapon.gameObject.name);
         if (!GameManager.instance.GameStarted && !UIManager.instance.InterfaceScreen.activeInHierarchy) return;
 

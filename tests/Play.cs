@@ -16,10 +16,20 @@ public static class Play
     /// <summary>A returning player by default: the tutorial is done.</summary>
     public static void Menu(string prefs = "NewGame\t1")
     {
+        Scenes.Menu(NewPrefs(prefs));
+    }
+
+    public static void TestRoom()
+    {
+        Scenes.TestRoom(NewPrefs(""));
+    }
+
+    static string NewPrefs(string prefs)
+    {
         Prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
         File.WriteAllText(Prefs, prefs.Replace("; ", "\n") + "\n");
         UnityEngine.Random.InitState(1);
-        Scenes.Menu(Prefs);
+        return Prefs;
     }
 
     /// <summary>Starts the main scene again on the same preferences, as a restart does.</summary>

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -8,7 +6,7 @@ public class TestRoomTests
     [Fact]
     public void TestRoomPlaysItsRoomOnTheFirstVariationAndItsEnemiesFire()
     {
-        Scenes.TestRoom(Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt"));
+        Play.TestRoom();
         TestRoom testRoom = Play.Find<TestRoom>();
         Assert.Same(testRoom.roomToPlay, LevelManager.instance.currentRoom);
         Assert.Same(testRoom.roomToPlay.Variations[0], testRoom.roomToPlay.currentVariation);
