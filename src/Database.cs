@@ -309,5 +309,6 @@ public class Database : MonoBehaviour {
         }
         // The first pool always starts with 50 rounds, whatever was saved.
         ammoPool[0].StartAmount = 50; // Always have starting weapon ammo
+        ResetAmmo();
     }
 }

@@ -158,9 +158,10 @@ public class MenuTests
     [Fact]
     public void ProgressComesBackAfterARestart()
     {
-        Play.Menu("NewGame\t1; SoftCurrency\t1000; AimingSensitivity\t2.5");
+        Play.Menu("NewGame\t1; SoftCurrency\t1300; AimingSensitivity\t2.5");
         Play.Run("call Menu_MainMenu.ShowCustomizeMenu", "call Menu_Customization.NextItem", "call Menu_Customization.BuyButton",
-            "call Menu_Customization.BuyWithSoftCurrency", "call SoundManager.MuteSound");
+            "call Menu_Customization.BuyWithSoftCurrency", "call Menu_Customization.BuyAmmo",
+            "call Menu_Shop_MainMenu.BuyAmmoWithSoftCurrency 1", "call SoundManager.MuteSound");
 
         Play.Restart();
         Assert.Equal(500, Account.instance.SoftCurrency);
@@ -168,5 +169,10 @@ public class MenuTests
         Assert.True(Account.instance.MuteSound);
         Assert.True(Database.instance.Clothing[1].Unlocked);
         Assert.Contains("character: Camo,", Play.Show());
+        Assert.Equal(30, Database.instance.GetAmmo(Database.AmmoType.mm5_56).Amount);
+
+        Play.Run("call SoundManager.StopMusic");
+        Play.Restart();
+        Assert.Equal(30, Database.instance.GetAmmo(Database.AmmoType.mm5_56).Amount);
     }
 }
