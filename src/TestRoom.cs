@@ -27,6 +27,7 @@ public class TestRoom : MonoBehaviour {
 		{
 			// The first variation is always used.
 			roomToPlay.currentVariation = roomToPlay.Variations[0];
+			GameManager.instance.player.SetData();
 		  	roomToPlay.ResetRoom();
 			GameManager.instance.GameStarted = true;
 		}

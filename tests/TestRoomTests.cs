@@ -17,5 +17,9 @@ public class TestRoomTests
         Play.Run("seconds 3");
         Assert.True(Play.Enemy(1).Alerted);
         Assert.True(Play.Player.myCharacter.Health < Play.Player.myCharacter.MaxHealth);
+
+        Play.Run("call UIManager.PressFire", "frames 10", "call UIManager.ReleaseFire");
+        Assert.Contains("text HUD/WeaponName: Pistol", Play.Show());
+        Assert.True(Play.Player.myWeapon.CurrentClip < Play.Player.myWeapon.ClipSize);
     }
 }
