@@ -58,6 +58,7 @@ public class Room : MonoBehaviour {
         UIManager.instance.secondRadar.ResetRadar();
         UIManager.instance.SetCurrentRadar(0);
         UIManager.instance.EnemiesAlerted.SetActive(false);
+        UIManager.instance.StopAlertDanger();
 
         Database.Weapon largestWeapon = null;
         foreach (EnemySpawn enemySpawn in currentVariation.EnemySpawns) {

@@ -122,14 +122,17 @@ public class CampaignTests
         Play.Level();
         Play.Run("call UIManager.PressFire", "seconds 1", "call UIManager.ReleaseFire");
         Play.Enemy(0).GetDamage(1000);
+        Play.MoveTo(-12, 24);
         Play.Run("hold P", "frames 1", "release P");
         Assert.Contains("DeathScreen", Play.Show());
+        Assert.Contains("image HUD/AlertDanger", Play.Show());
         Assert.False(GameManager.instance.GameStarted);
         Assert.Contains(Animator.StringToHash("Death"), Play.Player.animationCharacter.animator.Triggers);
 
         Play.Run("call LevelManager.RetryRoom");
         string show = Play.Show();
         Assert.DoesNotContain("DeathScreen", show);
+        Assert.DoesNotContain("AlertDanger", show);
         Assert.Contains("health 200/200", show);
         Assert.Contains("text HUD/Ammo: 10", show);
         Assert.Contains("text HUD/EnemiesLeft: 2/2", show);
