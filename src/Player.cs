@@ -78,9 +78,10 @@ public class Player : MonoBehaviour {
         for (int i = 0; i < Account.instance.WeaponInventory.Count; i++) {
             weaponInventory.Add(new Database.Weapon(Database.instance.Weapons[Account.instance.WeaponInventory[i]]));
             weaponInventory[i].CurrentClip = weaponInventory[i].ClipSize;
-            // This runs once per inventory weapon but always resets the pool still held in myAmmo
-            // from before the reset.
-            myAmmo.Amount = myAmmo.StartAmount;
+            // Each inventory weapon's pool goes back to its amount when that weapon was last
+            // equipped.
+            Database.AmmoPool pool = Database.instance.GetAmmo(weaponInventory[i].ammoType);
+            pool.Amount = pool.StartAmount;
         }
 
         weaponID = 0;  // We want first weapon equipped

@@ -119,8 +119,8 @@ public class CampaignTests
     [Fact]
     public void DeathShowsTheDeathScreenAndRetryRestartsTheRoom()
     {
-        Play.Level();
-        Play.Run("call UIManager.PressFire", "seconds 1", "call UIManager.ReleaseFire");
+        Play.Level("NewGame\t1; Weapons1Unlocked\t1");
+        Play.Run("call UIManager.PressFire", "seconds 5", "call UIManager.ReleaseFire", "seconds 2", "call UIManager.PressNextWeapon");
         Play.Enemy(0).GetDamage(1000);
         Play.MoveTo(-12, 24);
         Play.Run("hold P", "frames 1", "release P");
@@ -135,6 +135,7 @@ public class CampaignTests
         Assert.DoesNotContain("AlertDanger", show);
         Assert.Contains("health 200/200", show);
         Assert.Contains("text HUD/Ammo: 10", show);
+        Assert.Contains("text HUD/MaxAmmo: 50", show);
         Assert.Contains("text HUD/EnemiesLeft: 2/2", show);
         Assert.False(Play.Enemy(0).Dead);
         Assert.True(GameManager.instance.GameStarted);
