@@ -117,9 +117,9 @@ public class UIManager : MonoBehaviour {
 	
     public void ResetUI () {
         timeleft = updateInterval;
-        // hbStartSize must be captured here before EnemyHealthbar scales the bar, since that
+        // hbStartSize is captured once, before EnemyHealthbar first scales the bar, since that
         // changes sizeDelta.
-        hbStartSize = healthBar.sizeDelta;
+        if (hbStartSize.x == 0) hbStartSize = healthBar.sizeDelta;
         InterfaceScreen.SetActive(true);
 
         EndScreen.gameObject.SetActive(false);

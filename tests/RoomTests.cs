@@ -33,6 +33,13 @@ public class RoomTests
         Assert.Same(enemy.mat, enemy.mySkinnedRender.material);
         Play.Run("frames 1");
         Assert.DoesNotContain("EnemyHealthBar", Play.Show());
+
+        Play.MoveTo(0, 0);
+        Play.Run("axis Vertical 1", "frames 6", "call UIManager.QuitToMenu", "seconds 1.2", "call Menu_MainMenu.ShowLevelSelectionMenu", "call Menu_LevelSelectionMenu.PlayButton");
+        Play.MoveTo(0, 10);
+        Play.Run("frames 6");
+        Assert.Same(Play.Enemy(0), Play.Player.targetEnemy);
+        Assert.Equal(100, UIManager.instance.healthBar.sizeDelta.x);
     }
 
     [Fact]
