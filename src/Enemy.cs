@@ -84,6 +84,7 @@ public class Enemy : MonoBehaviour
         player = GameManager.instance.player;
         if (waypoint != null)
         {
+            toPoint = waypoint;
             UpdatePoint(waypoint);
         }
         // NameToLayer returns a layer index, not a mask. It is compared with gameObject.layer in

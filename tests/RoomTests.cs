@@ -112,6 +112,10 @@ public class RoomTests
         }
         Assert.Equal(new[] { "P2", "P3", "P2", "P1", "P2" }, route);
         Assert.False(enemy.Alerted);
+
+        LevelManager.instance.currentRoom.currentVariation.EnemySpawns[0].Waypoint.WaitTime = 0.5f;
+        Play.Run("call LevelManager.RetryRoom", "seconds 1");
+        Assert.Equal("P2", Play.Enemy(0).toPoint.gameObject.name);
     }
 
     [Fact]
