@@ -42,41 +42,41 @@ public class Account : MonoBehaviour
 
         // Database is initialised before Load because SetWeaponInventory reads
         // Database.instance.Weapons.
-        if ((Database)(FindObjectOfType(typeof(Database)) as Database)!=null)
+        if ((FindObjectOfType(typeof(Database)) as Database) != null)
             (FindObjectOfType(typeof(Database))as Database).Init();
 
         // Load saved values
         Load();
 
         // UIManager.Init is called twice in this sequence; each call only reassigns its instance.
-        if ((UIManager)(FindObjectOfType(typeof(UIManager))as UIManager)!=null)
+        if ((FindObjectOfType(typeof(UIManager)) as UIManager) != null)
             (FindObjectOfType(typeof(UIManager))as UIManager).Init();
 
-        if ((GameManager)(FindObjectOfType(typeof(GameManager))as GameManager)!=null)
+        if ((FindObjectOfType(typeof(GameManager)) as GameManager) != null)
             (FindObjectOfType(typeof(GameManager))as GameManager).Init();
 
-        if ((Menu_LevelSelectionMenu)(FindObjectOfType(typeof(Menu_LevelSelectionMenu))as Menu_LevelSelectionMenu)!=null)
+        if ((FindObjectOfType(typeof(Menu_LevelSelectionMenu)) as Menu_LevelSelectionMenu) != null)
             (FindObjectOfType(typeof(Menu_LevelSelectionMenu))as Menu_LevelSelectionMenu).Init();
 
-        if ((CoverManager)(FindObjectOfType(typeof(CoverManager))as CoverManager)!=null)
+        if ((FindObjectOfType(typeof(CoverManager)) as CoverManager) != null)
             (FindObjectOfType(typeof(CoverManager))as CoverManager).Init();
 		
-        if ((SpawnManager)(FindObjectOfType(typeof(SpawnManager))as SpawnManager)!=null)
+        if ((FindObjectOfType(typeof(SpawnManager)) as SpawnManager) != null)
             (FindObjectOfType(typeof(SpawnManager))as SpawnManager).Init();
 		
-        if ((SoundManager)(FindObjectOfType(typeof(SoundManager))as SoundManager)!=null)
+        if ((FindObjectOfType(typeof(SoundManager)) as SoundManager) != null)
             (FindObjectOfType(typeof(SoundManager))as SoundManager).Init();
 
-        if ((LevelManager)(FindObjectOfType(typeof(LevelManager))as LevelManager)!=null)
+        if ((FindObjectOfType(typeof(LevelManager)) as LevelManager) != null)
             (FindObjectOfType(typeof(LevelManager))as LevelManager).Init();
 
-        if ((UIManager)(FindObjectOfType(typeof(UIManager))as UIManager)!=null)
+        if ((FindObjectOfType(typeof(UIManager)) as UIManager) != null)
             (FindObjectOfType(typeof(UIManager))as UIManager).Init();
 
-        if ((Menu_Manager)(FindObjectOfType(typeof(Menu_Manager))as Menu_Manager) != null)
+        if ((FindObjectOfType(typeof(Menu_Manager)) as Menu_Manager) != null)
             (FindObjectOfType(typeof(Menu_Manager)) as Menu_Manager).Init();
 
-		if ((PlayerCustomization)(FindObjectOfType(typeof(PlayerCustomization))as PlayerCustomization) != null)
+		if ((FindObjectOfType(typeof(PlayerCustomization)) as PlayerCustomization) != null)
 			(FindObjectOfType(typeof(PlayerCustomization))as PlayerCustomization).SetCharacter();
 
 		// LevelManager.instance must exist here; HighestLevelUnlocked becomes the first locked
@@ -181,8 +181,6 @@ public class Account : MonoBehaviour
     /// Integer division drops the remainder, e.g. 10 soft gives 3 hard and 2 soft give 0.
     /// </summary>
     public int ConvertSoftToHardCurrency(int SoftCurrency) {
-        int HardCurrency = SoftCurrency / 3;
-
-        return HardCurrency;
+        return SoftCurrency / 3;
     }
 }
