@@ -270,7 +270,6 @@ public class Enemy : MonoBehaviour
     {
         if (firing && currentClip >= myWeapon.AmmoPerShot)
         {
-            Ray r = new Ray(transform.position, GameManager.instance.player.transform.position - transform.position);
             RaycastHit hit;
 
             LayerMask lay = LockOnLayers | IgnoreLayers;
@@ -291,9 +290,7 @@ public class Enemy : MonoBehaviour
                         curSound.Play();
                     }
 
-                    bool hit1 = hitChance(dist);
-
-                    if (hit1)
+                    if (hitChance(dist))
                     {
                         GameManager.instance.player.GetDamage(myWeapon.Damage, transform);
                     }
@@ -328,9 +325,7 @@ public class Enemy : MonoBehaviour
         chance *= GameManager.instance.player.playerState == Player.PlayerState.FiringInCover ? 0.5f : 1.0f;
 
         // The roll is 0–99 and the test uses <, so a chance of 0 never hits.
-        bool blah = Random.Range(0, 100) < chance ? true : false;
-
-        return blah;
+        return Random.Range(0, 100) < chance;
     }
 
     public void Reload()
