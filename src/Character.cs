@@ -55,15 +55,15 @@ public class Character : MonoBehaviour
     {
         // This assumes a one-second clip. A reload time of 2 s gives 0.5x playback, so the clip
         // lasts 2 s.
-        float playSpeed = (1f / speed)*1;
+        float playSpeed = 1f / speed;
         animator.SetFloat("ReloadSpeed", playSpeed);
         int hashState = Animator.StringToHash("Reload");
         animator.SetTrigger(hashState);
     }
 
-    public void Lockon(bool bleh)
+    public void Lockon(bool lockedOn)
     {
-        animator.SetBool("Lockon", bleh);
+        animator.SetBool("Lockon", lockedOn);
     }
 
     public void JumpCover()
