@@ -91,8 +91,8 @@ public class CoverManager : MonoBehaviour {
         // Set our position as a fraction of the distance between the markers.
 		player.position = Vector3.Lerp(startPos, endPos, fracJourney);
 	 
-		// Advances once within 0.05 units of the segment end (0.05 squared is 0.0025).
-		if((player.position-endPos).sqrMagnitude < 0.0025000002f){
+		// Advances once within 0.05 units of the segment end.
+		if((player.position-endPos).sqrMagnitude < 0.05f * 0.05f){
 			UpdatePoint(currentNode);
 		}
 
