@@ -183,20 +183,20 @@ public class Menu_Customization : MonoBehaviour{
 	}
 
 	/// <summary>
-	/// Stat selects which upgrade to buy: 1 damage, 2 clip size, 3 speed, 4 reload time. Maxed
-	/// becomes true only while that stat has fewer than 5 upgrades. Only then does the payment menu
-	/// open in upgrade mode, which caps every stat at 5 levels.
+	/// Stat selects which upgrade to buy: 1 damage, 2 clip size, 3 speed, 4 reload time.
+	/// CanUpgrade becomes true only while that stat has fewer than 5 upgrades. Only then does the
+	/// payment menu open in upgrade mode, which caps every stat at 5 levels.
 	/// </summary>
 	public void UpgradeStatsButton(int Stat){
 		if(CheckIfOwningItem(CurrentItemSelected) == true){
-			bool Maxed = false;
+			bool CanUpgrade = false;
 			CurrentSelectedStat = Stat;
 
 			if (Stat == 1) {
 				//Damage
 
 				if(Database.instance.Weapons[CurrentItemSelected].DamageUpgrade < 5){
-					Maxed = true;
+					CanUpgrade = true;
 				}
 
 			}
@@ -204,7 +204,7 @@ public class Menu_Customization : MonoBehaviour{
 				//ClipSize
 
 				if(Database.instance.Weapons[CurrentItemSelected].ClipSizeUpgrade < 5){
-					Maxed = true;
+					CanUpgrade = true;
 				}
 
 			}
@@ -212,18 +212,18 @@ public class Menu_Customization : MonoBehaviour{
 				//Speed
 
 				if(Database.instance.Weapons[CurrentItemSelected].SpeedUpgrade < 5){
-					Maxed = true;
+					CanUpgrade = true;
 				}
 
 			}
 			if (Stat == 4) {
 				//ReloadTime
 				if(Database.instance.Weapons[CurrentItemSelected].ReloadTimeUpgrade < 5){
-					Maxed = true;
+					CanUpgrade = true;
 				}
 
 			}
-			if (Maxed == true) {
+			if (CanUpgrade == true) {
 				// This flag makes the shared buy handlers charge upgrade prices (3 and 4) and call
 				// UpgradeWeaponStats instead of equipping. Closing either sub-menu clears it.
 				UpgradingWeaponStats = true;
@@ -409,7 +409,7 @@ public class Menu_Customization : MonoBehaviour{
 	//Select Tabs
 	public void SetOutline(int active){
 		for(int i = 0; i < TabSelections.Count; i++){
-			TabSelections [i].enabled = (i == active - 1) ? true : false;
+			TabSelections [i].enabled = i == active - 1;
 		}
 	}
 
@@ -625,7 +625,7 @@ public class Menu_Customization : MonoBehaviour{
 	private int GetPrice(int PaymentMethod){
 		int SoftPrice = 0;
 		int HardPrice = 0;
-		int TrueToReturn = 0;
+		int Price = 0;
 		if(CurrentItemList == 1){
 			SoftPrice = Database.instance.Clothing[CurrentItemSelected].SoftPrice;
 			HardPrice = Database.instance.Clothing[CurrentItemSelected].HardPrice;
@@ -653,13 +653,13 @@ public class Menu_Customization : MonoBehaviour{
 
 		//PaymentMethods: 1 = Soft, 2 = Hard, 3 = Upgrades Soft, 4 = Upgrades Hard
 		if(PaymentMethod == 1 || PaymentMethod == 3){
-			TrueToReturn = SoftPrice;
+			Price = SoftPrice;
 		}
 		if(PaymentMethod == 2 || PaymentMethod == 4){
-			TrueToReturn = HardPrice;
+			Price = HardPrice;
 		}
 
-		return TrueToReturn;
+		return Price;
 	}
 	#endregion
 	#region Weapon Information
