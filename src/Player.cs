@@ -56,7 +56,7 @@ public class Player : MonoBehaviour {
 
         // NameToLayer returns a layer index, not a mask bit, so CheckLockOn compares it to
         // gameObject.layer directly.
-        LayerGround = (LayerMask)LayerMask.NameToLayer("Default");  // Defined here because it needs to be earlier than Start()
+        LayerGround = LayerMask.NameToLayer("Default");  // Defined here because it needs to be earlier than Start()
     }
 
     public void SetHealth(Database.Weapon largestWeapon, int enemyCount) {
@@ -374,7 +374,7 @@ public class Player : MonoBehaviour {
         RaycastHit hit;
         int x = Screen.width / 2;
         int y = Screen.height / 2;
-        Ray ray = mainCam.ScreenPointToRay(new Vector3(x, y)); ;
+        Ray ray = mainCam.ScreenPointToRay(new Vector3(x, y));
         // Ignore layers are part of the raycast so the objects on them block the ray to enemies
         // behind.
         LayerMask combine = (LockOnLayers | IgnoreLayers);
