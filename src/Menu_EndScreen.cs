@@ -45,9 +45,7 @@ public class Menu_EndScreen : MonoBehaviour {
 		float minutes = Mathf.Floor(time / 60);
 		System.Text.StringBuilder sb = new System.Text.StringBuilder();
 		sb.AppendFormat("{0:00}:{1:00}", minutes,seconds);
-		string completeTimeText = sb.ToString();
-
-		return completeTimeText;
+		return sb.ToString();
 	}
 
 	public void HideEndScreen(){
