@@ -279,7 +279,7 @@ public class UIManager : MonoBehaviour {
     }
 
     public void StopAlertDanger () {
-        // Throws if called before AlertDanger has ever created the tween.
+        // Kill is an extension method, so it does nothing while AlertDanger has not made the tween.
         dangerTween.Kill();
         AlertDangerImage.gameObject.SetActive(false);
     }
